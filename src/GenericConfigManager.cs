@@ -1,0 +1,12 @@
+using System.Configuration;
+
+namespace FT.GenericBL
+{
+    public static class GenericConfigManager
+    {
+        public static string ODIN_CONN_STRING
+        {
+            get { return ConfigurationManager.ConnectionStrings["ODIN_CONN_STRING"].ConnectionString; }
+        }
+    }
+}
