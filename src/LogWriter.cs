@@ -8,10 +8,11 @@ namespace FT
     {
         public static void WriteLog(string page, string method, string message, string module)
         {
+            DateTime now = DateTime.Now;
             string folder = Path.Combine(HttpRuntime.AppDomainAppPath, "Logs");
             Directory.CreateDirectory(folder);
-            File.AppendAllText(Path.Combine(folder, module + "_" + DateTime.Now.ToString("yyyyMMdd") + ".log"),
-                DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " | " + page + " | " + method + " | " + message + Environment.NewLine);
+            File.AppendAllText(Path.Combine(folder, module + "_" + now.ToString("yyyyMMdd") + ".log"),
+                now.ToString("yyyy-MM-dd HH:mm:ss") + " | " + page + " | " + method + " | " + message + Environment.NewLine);
         }
     }
 }
