@@ -33,6 +33,9 @@ logged() { cat src/Logs/FE_*.log 2>/dev/null | grep -c "ProducttypeConfig.aspx |
 before=$(logged)
 check "wrong DBPWD gives an empty reply" "$(curl -s "$url?$conn&DBPWD=wrong")" ""
 check "wrong DBPWD is logged" "$(logged)" "$((before + 1))"
+before=$(logged)
+(for i in $(seq 50); do curl -s -o /dev/null "$url?$conn&DBPWD=wrong" & done; wait)
+check "50 failures at once are all logged" "$(logged)" "$((before + 50))"
 
 echo "$pass passed, $fail failed"
 [ "$fail" -eq 0 ]
