@@ -78,7 +78,7 @@ public partial class FrontEnd_ProducttypeConfig : System.Web.UI.Page
                 {
                     for (int i = 0; i < arr.Length; i++)
                     {
-                        dtNew.Columns.Add(arr[i].Trim().ToString());
+                        dtNew.Columns.Add(arr[i].Trim());
                     }
                 }
 
@@ -114,12 +114,12 @@ public partial class FrontEnd_ProducttypeConfig : System.Web.UI.Page
 
                         for (int j = 0; j < arr.Length; j++)
                         {
-                            dtNew.Rows[i][arr[j].Trim().ToString()] = dsRes.Tables[0].Rows[i][arr[j].Trim().ToString()];
+                            dtNew.Rows[i][arr[j].Trim()] = dsRes.Tables[0].Rows[i][arr[j].Trim()];
                         }
 
                     }
 
-                    strRes = ProcessDataTable(dtNew, Convert.ToString(colsep), Convert.ToString(rowsep));
+                    strRes = ProcessDataTable(dtNew, colsep, rowsep);
 
                     Page.Response.ContentType = "text/plain";
                     Page.Response.Write(strRes);
@@ -169,7 +169,7 @@ public partial class FrontEnd_ProducttypeConfig : System.Web.UI.Page
                     }
                 }
             }
-            strData = strRetVal.ToString(0, strRetVal.Length);
+            strData = strRetVal.ToString();
         }
         catch (Exception) { }
         return strData;
