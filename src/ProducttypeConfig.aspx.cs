@@ -82,8 +82,6 @@ public partial class FrontEnd_ProducttypeConfig : System.Web.UI.Page
                     }
                 }
 
-                Dictionary<string, string> argKeyVal = new Dictionary<string, string>();
-
                 #region Database Connection
                 string conStr = string.Empty;
                 if (DBIP != "")
